@@ -1,0 +1,4 @@
+/// <summary>
+/// Explicit values keep the numbers stable if members are reordered.
+/// </summary>
+public enum PointsUIType { Score = 0, Money = 1 };
