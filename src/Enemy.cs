@@ -74,6 +74,11 @@ public class Enemy : MonoBehaviour
 
     public void Kill(Damage source)
     {
+        if (OnDeath != null)
+            OnDeath(ScoreValue);
+        if (PointUISpawner.instance && ScoreValue > 0)
+            PointUISpawner.instance.ShowPointsAbove(transform, ScoreValue, PointsUIType.Score);
+
         SpawnFragments();
         
         if (OnDestroyParticles)

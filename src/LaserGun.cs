@@ -1,16 +1,8 @@
 using UnityEngine;
 
-/// <summary>
-/// Its own Update hides Weapon.Update, so the cooldown here never counts down.
-/// </summary>
 public class LaserGun : Weapon
 {
     void Start()
-    {
-
-    }
-
-    void Update()
     {
 
     }

@@ -25,10 +25,10 @@ public class MinigameController : MonoBehaviour
 
     private void Start()
     {
-        ship = GetComponent<Ship>();
+        ship = GetComponentInChildren<Ship>();
     }
 
-    void Update()
+    protected virtual void Update()
     {
 
         if (AllowInput && Input.GetMouseButton(0))

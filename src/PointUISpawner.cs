@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum PointsUIType { Score, Money };
-
 public class PointUISpawner : MonoBehaviour
 {
     /// <summary>

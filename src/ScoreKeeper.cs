@@ -33,7 +33,7 @@ public class ScoreKeeper : MonoBehaviour
         }
     }
 
-    public int Multiplier = 1;
+    public int ScoreMultiplier = 1;
 
     private void Awake()
     {
@@ -41,12 +41,12 @@ public class ScoreKeeper : MonoBehaviour
         current = this;
     }
 
-    public void AddToScore(int amount)
+    public void AddScore(int amount)
     {
-        // Only gains are scaled by Multiplier; losses count at face value, e.g. 10 at x3 adds 30,
-        // -10 subtracts 10.
+        // Only gains are scaled by ScoreMultiplier; losses count at face value, e.g. 10 at x3 adds
+        // 30, -10 subtracts 10.
         if (amount >= 0)
-            Score += amount * Multiplier;
+            Score += amount * ScoreMultiplier;
         else
             Score += amount;
     }

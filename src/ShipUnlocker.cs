@@ -4,13 +4,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
-public enum DockAnimationState
-{
-    Closed,
-    Open,
-    Unboxed
-}
-
 /// <summary>
 /// A dock the player knocks on. After enough knocks it takes CostToPlay from carried-over currency
 /// and opens. The next click unboxes a new boat or a score coupon.
