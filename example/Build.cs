@@ -174,7 +174,7 @@ namespace Example
             var bullet = Weapon<BulletGun>("Bullet Gun", 0, "Bullet", 0.3f);
             return new[]
             {
-                Ship("Row Boat", 0, ShipAvailability.Available, bullet, new ShipStats(0, 0, 1, 1), 1, 1f),
+                Ship("Row Boat", 0, ShipAvailability.Available, bullet, new ShipStats(0, 0, 1, 1), 3, 1f),
                 Ship("Canoe", 20, ShipAvailability.CanPurchase, bullet, new ShipStats(1, 0, 2, 1), 1, 0.8f),
                 Ship("Tugboat", 40, ShipAvailability.CanPurchase, Weapon<LaserGun>("Laser Gun", 15, "Bullet", 0.5f), new ShipStats(1, 1, 1, 2), 2, 1.4f),
                 Ship("Gunboat", 60, ShipAvailability.OnlyPurchase, Weapon<BeamGun>("Beam Gun", 25, "Bullet", 0.15f), new ShipStats(2, 1, 1, 1), 2, 1.2f),

@@ -237,6 +237,8 @@ namespace UnityEngine
         static void Activate(GameObject go)
         {
             if (!go.activeInHierarchy) return;
+            // Children parented during these Awakes were woken when they were made.
+            var children = new List<Transform>(go.transform.children);
             foreach (var c in go.components.ToArray())
             {
                 if (!go.activeInHierarchy) return;
@@ -246,7 +248,7 @@ namespace UnityEngine
                     else if (mb.enabled) Call(mb, "OnEnable");
                 }
             }
-            foreach (Transform child in go.transform) Activate(child.gameObject);
+            foreach (Transform child in children) Activate(child.gameObject);
         }
 
         static void Deactivate(GameObject go, bool root)
