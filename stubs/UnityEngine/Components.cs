@@ -91,8 +91,6 @@ namespace UnityEngine
         public AnimationClip(float length = 1f) { this.length = length; }
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
-
     public sealed class Camera : Behaviour
     {
         /// <summary>World units from the centre to the top of the screen (a plain orthographic view).</summary>
@@ -180,7 +178,7 @@ namespace UnityEngine
 
         float duration = 1f;
 
-        public bool isPlaying { get; private set; }
+        internal bool isPlaying;
 
         public MainModule main { get { return new MainModule(this); } }
 
@@ -201,10 +199,9 @@ namespace UnityEngine
         public AudioClip clip;
         public float pitch = 1f;
         public float volume = 1f;
-        public bool loop;
 
         /// <summary>The clip last started; nothing is heard.</summary>
-        public AudioClip lastPlayed { get; private set; }
+        internal AudioClip lastPlayed;
 
         public void Play() { lastPlayed = clip; }
 

@@ -28,29 +28,20 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public bool isKinematic;
-        public float mass = 1f;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>A continuous force on a body of mass 1, applied over this frame.</summary>
+        public void AddForce(Vector3 force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * (Time.deltaTime / mass); break;
-                case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
+            velocity += force * Time.deltaTime;
         }
 
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        public void AddRelativeForce(Vector3 force)
         {
-            AddForce(transform.rotation * force, mode);
+            AddForce(transform.rotation * force);
         }
     }
 
@@ -74,7 +65,7 @@ namespace UnityEngine
             {
                 foreach (var c in go.components)
                 {
-                    if (c is Rigidbody body && !body.isKinematic)
+                    if (c is Rigidbody body)
                     {
                         if (body.useGravity) body.velocity += gravity * Time.deltaTime;
                         body.transform.position += body.velocity * Time.deltaTime;

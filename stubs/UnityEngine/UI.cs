@@ -19,10 +19,7 @@ namespace UnityEngine.UI
         public Sprite sprite;
     }
 
-    public class Selectable : Behaviour
-    {
-        public bool interactable = true;
-    }
+    public class Selectable : Behaviour { }
 
     public sealed class Button : Selectable { }
 
