@@ -54,6 +54,12 @@ namespace Game.Tests
             Assert.Equal(10, Player.player.Score);
         }
 
+        static readonly System.Collections.Generic.Dictionary<string, char> Letters = new System.Collections.Generic.Dictionary<string, char>
+        {
+            { "Treasure-Small", 'm' }, { "Crocodile", 'c' }, { "Enemy", 'e' }, { "EnemyElite", 'E' },
+            { "Asteroid-Large", 'O' }, { "IndestructibleL1", 'I' }, { "IndestructibleS1", 'i' },
+        };
+
         [Fact]
         public void RowsSpawnFromTheLevelDataAndSegmentsKeepComing()
         {
@@ -67,7 +73,8 @@ namespace Game.Tests
             foreach (var obj in InWorld<PooledObject>())
             {
                 int lane = Mathf.RoundToInt(obj.transform.position.x + 2.5f);
-                row[lane] = obj.name.StartsWith("Treasure") ? 'm' : obj.name.StartsWith("Asteroid-Small") ? 'o' : obj.name.StartsWith("EnemyElite") ? 'E' : 'e';
+                string prefab = obj.name.Replace("(Clone)", "");
+                row[lane] = prefab.StartsWith("Asteroid-Small") ? 'o' : Letters[prefab];
             }
             string tier0 = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "LevelData.txt")).Split('%')[0];
             var grids = tier0.Split('&').Skip(1).Select(g => g.Replace("\r\n", ""));
@@ -202,6 +209,9 @@ namespace Game.Tests
             Assert.Equal("Score " + Environment.NewLine + "0", TextOf("ShareCaption"));
             Assert.NotNull(GameObject.Find("Play"));
             Assert.Equal(2, SavedProfile().NumberOfPlays);
+
+            Run("send GameManager GotoSlotMachine", "frames 1");
+            Assert.Equal("Unlocker", Engine.ActiveScene);
         }
 
         [Fact]
