@@ -51,6 +51,17 @@ namespace Game.Tests
             Assert.False(weapon.ReadyToFire);
             Run("frames 2");
             Assert.True(weapon.ReadyToFire);
+
+            // The other two guns count their cooldown down too, so they keep firing.
+            foreach (Item gun in LevelController.levelController.shop.ShopPedestals[1].PossibleItems)
+            {
+                Player.player.ship.LoadWeapon((Weapon)gun);
+                weapon = Player.player.ship.weapon;
+                weapon.Fire(stats, DamageSources.Player);
+                Assert.False(weapon.ReadyToFire);
+                Run("frames 30");
+                Assert.True(weapon.ReadyToFire, gun.Name);
+            }
         }
 
         class FloatComparer : System.Collections.Generic.IEqualityComparer<float>
