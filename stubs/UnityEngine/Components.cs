@@ -129,13 +129,12 @@ namespace UnityEngine
 
         public Material() { }
 
-        public Material(Material source) { color = source.color; name = source.name; }
+        internal Material(Material source) { color = source.color; name = source.name; }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
-        public Material[] sharedMaterials = { new Material() };
+        internal Material[] sharedMaterials = { new Material() };
         bool instanced;
 
         /// <summary>As in Unity, reading material or materials gives this renderer its own copies.</summary>
