@@ -167,12 +167,8 @@ namespace Example
             var camera = Build.Camera(0, 0, -10);
             camera.GetComponent<Camera>().orthographicSize = 10;
 
-            var pool = Build.Object("ObjectPool");
-            var oneShot = Engine.Prefab("OneShotAudio");
-            oneShot.AddComponent<AudioSource>();
-            oneShot.AddComponent<OneShotAudio>();
             var bullet = Build.Projectile("Bullet", 15f, 1, DamageSources.Player);
-            pool.Add<ObjectPool>(p => p.prefabs = new[] { oneShot.AddComponent<PooledObject>(), bullet });
+            Build.Object("ObjectPool").Add<ObjectPool>(p => p.prefabs = new[] { OneShotAudio(), bullet });
 
             var canvas = MakeCanvas();
             var prep = Build.Text("PrepLabel", canvas);
@@ -189,12 +185,11 @@ namespace Example
 
             var sprayerRect = Build.UI("MoneySprayer", canvas, 800, 1200);
             var coinDrop = sprayerRect.gameObject.Audio("Coins Drop");
-            var coinImage = Engine.Prefab("Coin").AddComponent<RectTransform>();
-            coinImage.sizeDelta = new Vector2(40, 40);
+            var coinImage = UIPrefab("Coin");
             coinImage.gameObject.AddComponent<Image>();
             var sprayer = sprayerRect.gameObject.Add<MoneySprayer>(m => { m.Coin = coinImage; m.CoinsDropAudioSource = coinDrop; });
 
-            var points = Engine.Prefab("PointsNotification").AddComponent<RectTransform>();
+            var points = UIPrefab("PointsNotification");
             var pointsText = points.gameObject.AddComponent<Text>();
             points.gameObject.AddComponent<Animator>();
             // The notification's clip ends after a second, which Explosion stands for here.
