@@ -88,8 +88,10 @@ namespace UnityEngine
                 }
             }
             Physics.Step();
-            foreach (var mb in Behaviours())
-                if (mb.started && Runs(mb)) Call(mb, "Update");
+            // Only behaviours started above run Update and LateUpdate this frame, so one list serves both.
+            List<MonoBehaviour> started = Behaviours().FindAll(mb => mb.started);
+            foreach (var mb in started)
+                if (Runs(mb)) Call(mb, "Update");
             ResumeCoroutines(false);
             foreach (var e in animationEvents.ToArray())
             {
@@ -97,8 +99,8 @@ namespace UnityEngine
                 animationEvents.Remove(e);
                 if (e.target && e.target.activeInHierarchy) SendMessage(e.target, e.message, null);
             }
-            foreach (var mb in Behaviours())
-                if (mb.started && Runs(mb)) Call(mb, "LateUpdate");
+            foreach (var mb in started)
+                if (Runs(mb)) Call(mb, "LateUpdate");
             ResumeCoroutines(true);
             foreach (var d in destroys.ToArray())
             {
