@@ -78,15 +78,15 @@ namespace Example
             var library = Build.UserInformation(Build.Ships());
             Build.Camera(0, 1, -10);
 
-            var x2 = Engine.Prefab("Score x2 Coupon");
-            x2.Model(1, 0.1f, 0.6f);
-            var x3 = Engine.Prefab("Score x3 Coupon");
-            x3.Model(1, 0.1f, 0.6f);
+            var x2 = Coupon("Score x2 Coupon");
+            var x3 = Coupon("Score x3 Coupon");
 
             var canvas = MakeCanvas();
             var metal = Build.Text("CarryOverCurrency", canvas, "");
             var outOfOrder = Build.UI("OutOfOrderWindow", canvas, 800, 600);
             Build.Text("OutOfOrderText", outOfOrder, "Out of order: not enough metal");
+            // Its close button: send OutOfOrderWindow DestroyMe.
+            outOfOrder.gameObject.AddComponent<DestroyHelper>();
             var knock = AnimatedText("KnockText", canvas);
             var message = Build.Panel("UnlockMessage", canvas);
             var title = Build.Text("Title", message);
@@ -122,6 +122,15 @@ namespace Example
                 u.unlockSFX = unlockSFX;
                 u.openDoorSFX = doorSFX;
             });
+        }
+
+        /// <summary>An unboxed score coupon: it spins in place.</summary>
+        static GameObject Coupon(string name)
+        {
+            var go = Engine.Prefab(name);
+            go.Model(1, 0.1f, 0.6f);
+            go.Add<AutoRotate>(r => r.speed = new Vector3(0, 90, 0));
+            return go;
         }
 
         /// <summary>A falling pickup or bomb: Rigidbody (gravity), a solid box and Health.</summary>

@@ -114,10 +114,14 @@ namespace Example
                 Console.WriteLine("No object named " + name);
                 return;
             }
-            Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position);
+            Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position
+                + ", rotation " + go.transform.rotation + ", scale " + go.transform.localScale);
             var anim = go.GetComponent<Animator>();
             if (anim != null)
                 Console.WriteLine("  animator: " + anim);
+            var outline = go.GetComponent<Outline>();
+            if (outline != null)
+                Console.WriteLine("  outline: " + outline.effectColor);
         }
     }
 }

@@ -111,6 +111,11 @@ namespace Example
                 n.Share = Build.Button("Share", n.transform);
                 n.Unlock = Build.Button("Unlock", n.transform);
             });
+            navButtons.gameObject.Add<SoundEffect>(s =>
+            {
+                s.audioSource = s.gameObject.Audio();
+                s.buttonPress = new AudioClip("Button Press", 0.2f);
+            });
 
             var uiManager = ui.gameObject.Add<UIManager>(m =>
             {
@@ -126,6 +131,10 @@ namespace Example
                 m.gameLogo = Build.UI("GameLogo", ui);
                 m.ControlImages = Build.Panel("ControlImages", ui);
             });
+            // The metal counter's icon: a crystal, or a coin where a sprite is switched to it.
+            var metalIcon = Build.UI("MetalIcon", uiManager.CarryOverCurrency.transform, 60, 60).gameObject;
+            metalIcon.AddComponent<Image>();
+            metalIcon.Add<SpriteToggle>(t => { t.names = new[] { "Crystal", "Coin" }; t.sprites = new[] { new Sprite(), new Sprite() }; });
             ui.gameObject.Add<PlayerInfo>(p =>
             {
                 p.Score = uiManager.Score;
@@ -143,10 +152,8 @@ namespace Example
             {
                 m.Multiplierx2 = Build.Panel("Multiplierx2", m.transform);
                 m.Multiplierx3 = Build.Panel("Multiplierx3", m.transform);
-                m.Multiplierx2Button = Build.Button("Multiplierx2Button", m.transform);
-                m.Multiplierx2Button.gameObject.AddComponent<Animator>();
-                m.Multiplierx3Button = Build.Button("Multiplierx3Button", m.transform);
-                m.Multiplierx3Button.gameObject.AddComponent<Animator>();
+                m.Multiplierx2Button = MultiplierButton("Multiplierx2Button", m.transform);
+                m.Multiplierx3Button = MultiplierButton("Multiplierx3Button", m.transform);
                 m.Multiplierx2Counter = Build.Text("Multiplierx2Counter", m.transform);
                 m.Multiplierx3Counter = Build.Text("Multiplierx3Counter", m.transform);
             });
@@ -222,6 +229,16 @@ namespace Example
                 g.HighscoreEffect = Build.Effect("HighScoreEffect", 2f);
                 g.HSEffectLocation = highScoreEffectLocation;
             });
+        }
+
+        /// <summary>A coupon button, shown by its "Visible" bool, whose outline pulses between two colours.</summary>
+        static Button MultiplierButton(string name, Transform parent)
+        {
+            var button = Build.Button(name, parent);
+            button.gameObject.AddComponent<Animator>();
+            button.gameObject.AddComponent<Outline>();
+            button.gameObject.Add<OutlineAnimation>(o => { o.color1 = Color.yellow; o.color2 = Color.white; o.speed = 1f; });
+            return button;
         }
 
         static PooledObject OneShotAudio()

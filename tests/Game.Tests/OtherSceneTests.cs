@@ -97,6 +97,13 @@ namespace Game.Tests
             Assert.Equal(ship ? reward : "Row Boat", saved.SuggestedShip);
             Assert.Equal(ship ? 0 : 1, saved.ScoreX2);
             Assert.NotEmpty(Active(ship ? reward + "(Clone)" : "Score x2 Coupon(Clone)"));
+            if (!ship)
+            {
+                Transform coupon = Active("Score x2 Coupon(Clone)").First().transform;
+                float turned = coupon.rotation.y;
+                Run("frames 1");
+                Assert.NotEqual(turned, coupon.rotation.y);
+            }
         }
 
         [Fact]
@@ -112,6 +119,9 @@ namespace Game.Tests
             Assert.Contains("-1</size>", TextOf("KnockText"));
             Assert.Equal("", TextOf("Title"));
             Assert.Equal(99, SavedProfile().CarryOverCurrency);
+
+            Run("send OutOfOrderWindow DestroyMe", "frames 1");
+            Assert.Null(GameObject.Find("OutOfOrderWindow"));
         }
 
         static MinigameObject[] Falling()

@@ -284,6 +284,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CouponOutlinesPulseButtonsSoundAndTheMetalIconSwitches()
+        {
+            StartSpace();
+            var outline = Find<UnityEngine.UI.Outline>("Multiplierx2Button");
+            Color before = outline.effectColor;
+            Run("frames 1");
+            Assert.NotEqual(before, outline.effectColor);
+
+            Run("send NavButtons PlayButtonPressSFX");
+            Assert.Equal("Button Press", Find<AudioSource>("NavButtons").lastPlayed.name);
+
+            var icon = Find<UnityEngine.UI.Image>("MetalIcon");
+            var toggle = Find<SpriteToggle>("MetalIcon");
+            Assert.Same(toggle.sprites[0], icon.sprite);
+            Run("send MetalIcon SwitchTo Coin");
+            Assert.Same(toggle.sprites[1], icon.sprite);
+        }
+
+        [Fact]
         public void ProfileSavesAndLoadsEveryField()
         {
             UserData fresh = UserData.current;
