@@ -131,7 +131,7 @@ namespace Example
                 m.gameLogo = Build.UI("GameLogo", ui);
                 m.ControlImages = Build.Panel("ControlImages", ui);
             });
-            // The metal counter's icon: a crystal, or a coin where a sprite is switched to it.
+            // The metal counter's icon: SpriteToggle starts it on Crystal; send MetalIcon SwitchTo Coin.
             var metalIcon = Build.UI("MetalIcon", uiManager.CarryOverCurrency.transform, 60, 60).gameObject;
             metalIcon.AddComponent<Image>();
             metalIcon.Add<SpriteToggle>(t => { t.names = new[] { "Crystal", "Coin" }; t.sprites = new[] { new Sprite(), new Sprite() }; });
