@@ -176,9 +176,9 @@ public class ItemViewer : MonoBehaviour
     public void Goto(int index)
     {
         ChangeFocus(index);
-        // Entry positions are positive and the clamp keeps the container at zero or less, so any
-        // index but 0 jumps outside the clamp until the next drag.
-        container.localPosition = new Vector3(focusedEntry.item.transform.localPosition.x, container.localPosition.y, container.localPosition.z);
+        // Entry positions are positive and the clamp keeps the container at zero or less, so the
+        // container moves left by the entry's position to bring it to the origin.
+        container.localPosition = new Vector3(-focusedEntry.item.transform.localPosition.x, container.localPosition.y, container.localPosition.z);
     }
 
     private void ChangeFocus(int index)

@@ -12,16 +12,16 @@ public class LaunchCharge : MonoBehaviour
     public RectTransform scaledImage;
 
     private float maxHeight;
+    private float maxWidth;
     private float lastPercent;
     private Animator anim;
 
     private float oldCharge;
     private bool charging;
     /// <summary>
-    /// Screen.height is read once, when the field initialiser runs, so later resolution changes are
-    /// ignored.
+    /// Screen.height is read once, in Awake, so later resolution changes are ignored.
     /// </summary>
-    private float chargeNeeded = Screen.height * .4f;
+    private float chargeNeeded;
     private Vector2 chargeStartPosition;
     private float chargeAmount;
 
@@ -35,9 +35,11 @@ public class LaunchCharge : MonoBehaviour
 
     private void Awake()
     {
+        chargeNeeded = Screen.height * .4f;
         maxHeight = scaledImage.sizeDelta.y;
-        // The bar starts empty; its authored height is the full-charge height.
-        scaledImage.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 0);
+        maxWidth = scaledImage.sizeDelta.x;
+        // The bar starts empty; its authored size is the full-charge size.
+        SetPercentSize(0);
         lastPercent = 0;
         anim = GetComponent<Animator>();
         AllowInput = false;
@@ -105,7 +107,7 @@ public class LaunchCharge : MonoBehaviour
                 scaledImage.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, maxHeight * percent);
                 break;
             case ScaleDirection.Horizontal:
-                scaledImage.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, maxHeight * percent);
+                scaledImage.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, maxWidth * percent);
                 break;
         }
     }

@@ -45,9 +45,8 @@ public class ScoreChangeTextBox : MonoBehaviour {
 
     internal void ModifyAndReset(int newAmount)
     {
-        // The new total is turned into a difference from what is shown: showing +5 and then
-        // passing 8 displays +3.
-        int fixedAmount = newAmount - amount;
+        // The change is added to what is shown: showing +5 and then passing 3 displays +8.
+        int fixedAmount = amount + newAmount;
         Init(fixedAmount);
     }
 

@@ -47,8 +47,9 @@ public class ShipSelector : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        // Touches over UI buttons are ignored so a tap on Select or Purchase does not also drag.
-        if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
+        // Touches over UI buttons are ignored so a tap on Select or Purchase does not also drag;
+        // a drag already under way goes on, so its release still snaps.
+        if (!dragging && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
         {
             return;
         }
@@ -118,7 +119,7 @@ public class ShipSelector : MonoBehaviour
     {
         // Index is the snapped x divided by spacing, e.g. x 20 with spacing 10 gives ship 2;
         // GetSnapLocation keeps it within the list.
-        selectedIndex = (int)(snapToLocation.x / xSpacing);
+        selectedIndex = Mathf.RoundToInt(snapToLocation.x / xSpacing);
         if (selections[selectedIndex].availability != ShipAvailability.Available)
         {
             // A ship not yet Available is shown without its name.

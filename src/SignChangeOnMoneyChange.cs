@@ -23,6 +23,11 @@ public class SignChangeOnMoneyChange : MonoBehaviour {
             Player.OnScoreUpdated += FlipSign;
 	}
 
+    private void OnDestroy()
+    {
+        Player.OnScoreUpdated -= FlipSign;
+    }
+
 	public void FlipSign(int currentScore)
     {
         // Inactive signs skip both the animator change and the pooled sound.

@@ -29,11 +29,10 @@ public class UIPointCouter : MonoBehaviour {
     {
         if (showChange)
         {
-            // While an earlier change box still exists, it is reused with the new total rather
-            // than the difference.
+            // While an earlier change box still exists, it is reused and adds this difference.
             if (lastTextBox)
             {
-                lastTextBox.ModifyAndReset(newAmount);
+                lastTextBox.ModifyAndReset(newAmount - amount);
 
             }
             // Instantiate the change 

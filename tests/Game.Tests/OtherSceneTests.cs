@@ -178,6 +178,7 @@ namespace Game.Tests
                 Engine.LoadScene("ItemViewer");
                 Run("mouse 800 960", "frames 2");
                 Assert.Equal("Row Boat", selected.GetComponent<Ship>().Name);
+                Assert.Equal(0f, selected.transform.position.x, 3);
 
                 Run("down", "frames 1", "mouse 760 960", "frames 1", "up", "frames 1");
                 Assert.NotEqual("Row Boat", selected.GetComponent<Ship>().Name);
@@ -211,6 +212,14 @@ namespace Game.Tests
             Drag(1000, 100);
             Assert.Equal(12f, CameraX);
             Assert.Equal("60", TextOf("PurchaseAmount"));
+
+            // With a spacing of 2.2 a 250 pixel drag snaps a hair below the second slot: still the second ship.
+            Engine.LoadScene("ShipSelect");
+            Find<ShipSelector>("ShipSelector").xSpacing = 2.2f;
+            Run("frames 2");
+            Drag(1000, 750);
+            Assert.Equal(2.2f, CameraX, 3);
+            Assert.Equal("20", TextOf("PurchaseAmount"));
         }
 
         [Fact]

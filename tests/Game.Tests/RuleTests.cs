@@ -144,6 +144,8 @@ namespace Game.Tests
             counter.Set(55);
             Assert.Equal("55", TextOf("Score"));
             Assert.Equal("+15", TextOf("ScoreChange(Clone)"));
+            counter.Set(60);
+            Assert.Equal("+20", TextOf("ScoreChange(Clone)"));
             Run("frames 70");
             Assert.Empty(Active("ScoreChange(Clone)"));
         }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Example;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -36,6 +37,15 @@ namespace Game.Tests
             Assert.NotNull(GameObject.Find("Instructions"));
             Run("frames 70");
             Assert.Equal(PlayerState.Active, Player.player.playerState);
+
+            // A horizontal meter starts empty and fills along its width.
+            RectTransform bar = Build.UI("Bar", null, 300, 40);
+            bar.gameObject.SetActive(false);
+            var meter = bar.gameObject.Add<LaunchCharge>(c => { c.scaleDirection = ScaleDirection.Horizontal; c.scaledImage = bar; });
+            bar.gameObject.SetActive(true);
+            Assert.Equal(new Vector2(0, 40), bar.sizeDelta);
+            meter.SetPercentSize(0.5f);
+            Assert.Equal(new Vector2(150, 40), bar.sizeDelta);
         }
 
         [Fact]
