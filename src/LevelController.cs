@@ -193,11 +193,12 @@ public class LevelController : MonoBehaviour
         {
             if (ActiveSegments[i].activeSelf)
             {
-                // Segments are 60 units long; those a full length behind are hidden but stay in
-                // ActiveSegments until Reset.
+                // Segments are 60 units long; those a full length behind are hidden and removed.
                 if (ActiveSegments[i].transform.position.z <= -60f)
                 {
                     ActiveSegments[i].gameObject.SetActive(false);
+                    Destroy(ActiveSegments[i].gameObject);
+                    ActiveSegments.RemoveAt(i--);
                 }
             }
         }
@@ -304,7 +305,7 @@ public class LevelController : MonoBehaviour
             ActiveSegments = new List<GameObject>();
         }
 
-        // Old segments are destroyed here, unlike in MoveLevelSegments, which only hides them.
+        // Old segments still in the list are destroyed here.
         for (int i = 0; i < ActiveSegments.Count; i++)
         {
             Destroy(ActiveSegments[i].gameObject);

@@ -36,6 +36,7 @@ public class MinigameObject : MonoBehaviour
         if (OnRemoved != null)
         {
             OnRemoved(this);
+            OnRemoved = null;
         }
         Destroy(gameObject);
     }
@@ -47,6 +48,7 @@ public class MinigameObject : MonoBehaviour
         if (OnRemoved != null)
         {
             OnRemoved(this);
+            OnRemoved = null;
         }
         Destroy(gameObject);
     }

@@ -38,6 +38,7 @@ public class SimpleAds : MonoBehaviour
         {
             // The reward function stored above is kept until the callback fires, so a second
             // ShowAd before then replaces it.
+            StartCoroutine(WaitForAd());
             Advertisement.Show(zone, options);
         }
         else
