@@ -15,16 +15,15 @@ public class CameraFollow : MonoBehaviour {
     void Update () {
         // The velocity reference is recreated each frame, so SmoothDamp keeps no momentum between
         // frames.
-        Vector3 networkPosition = Vector3.zero;
+        Vector3 velocity = Vector3.zero;
 
-        // Despite its name this is the target's forward direction, so the camera sits one unit
-        // behind the target.
-        Vector3 networkRotation = target.transform.forward;
+        // The camera sits one unit behind the target, along the target's forward direction.
+        Vector3 targetForward = target.transform.forward;
 
-        Vector3 nextPosition = target.transform.position - networkRotation;
+        Vector3 nextPosition = target.transform.position - targetForward;
         
         // Smoothly and Lerp the camera with offset
-        this.transform.position = Vector3.SmoothDamp(transform.position, nextPosition, ref networkPosition, 0.05f);
+        this.transform.position = Vector3.SmoothDamp(transform.position, nextPosition, ref velocity, 0.05f);
         
         // Rotate the camera
         this.transform.LookAt(target.transform);

@@ -13,14 +13,14 @@ public class CharacterAnimationController : MonoBehaviour
 		AttackAnimationLength = fireclip.length;
     }
 
-    public void FireWeapon(float shotsPerSecond)
+    public void FireWeapon(float cooldown)
     {
         // Zero is handled separately to avoid dividing by zero.
-        if(shotsPerSecond == 0)
+        if(cooldown == 0)
 			animator.SetFloat("ShootingSpeed", 0);	
 		else {
-			// A 1s clip at 2 shots per second gives 0.5.
-			float animspeed = AttackAnimationLength / shotsPerSecond;
+			// A 1s clip with a 0.5s cooldown plays at speed 2.
+			float animspeed = AttackAnimationLength / cooldown;
 			animator.SetFloat("ShootingSpeed", animspeed);
 		}
     }

@@ -267,27 +267,27 @@ public class LevelController : MonoBehaviour
             var randIndex = Random.Range(0, LevelSegmentPrefabs.Length);
             segment = LevelSegmentPrefabs[randIndex];
         }
-        var length = Instantiate(segment);
+        var newSegment = Instantiate(segment);
         if (LastSegment == null)
         {
-            length.transform.position = Vector3.zero;
+            newSegment.transform.position = Vector3.zero;
         }
         else
         {
             if (replaceLast)
             {
-                length.transform.position = LastSegment.transform.position;
+                newSegment.transform.position = LastSegment.transform.position;
                 LastSegment.gameObject.SetActive(false);
             }
             else
             {
                 // Each new segment goes 60 units beyond the last one.
-                length.transform.position = LastSegment.transform.position + new Vector3(0, 0, 60);
+                newSegment.transform.position = LastSegment.transform.position + new Vector3(0, 0, 60);
             }
         }
-        ActiveSegments.Add(length);
-        length.transform.SetParent(WorldContainer);
-        LastSegment = length;
+        ActiveSegments.Add(newSegment);
+        newSegment.transform.SetParent(WorldContainer);
+        LastSegment = newSegment;
     }
 
     public void Reset(bool tutorial)

@@ -119,16 +119,16 @@ public class Minigame : MonoBehaviour {
 
     public MinigameObject SpawnObject()
     {
-        int inst = Random.Range(0, ObjectPrebs.Length);
-        MinigameObject wayposition = Instantiate(ObjectPrebs[inst]);
+        int index = Random.Range(0, ObjectPrebs.Length);
+        MinigameObject instance = Instantiate(ObjectPrebs[index]);
 
         // The integer Random.Range gives offsets of -5 to 4 whole units.
-        wayposition.transform.position = this.transform.position + new Vector3(Random.Range(-5, 5), 0, 0);
+        instance.transform.position = this.transform.position + new Vector3(Random.Range(-5, 5), 0, 0);
         
-        wayposition.GetComponent<Rigidbody>().AddRelativeForce(new Vector3(Random.Range(-5, 5), 0, 0));
+        instance.GetComponent<Rigidbody>().AddRelativeForce(new Vector3(Random.Range(-5, 5), 0, 0));
 
 
-        return wayposition;
+        return instance;
     }
 
     public void ExitMinigame()

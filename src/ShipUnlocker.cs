@@ -33,7 +33,7 @@ public class ShipUnlocker : MonoBehaviour
     DockAnimationState dockAnimationState;
     int knocks;
     Ship newShip;
-    bool available;
+    bool nothingToUnlock;
 
     void Start()
     {
@@ -58,7 +58,7 @@ public class ShipUnlocker : MonoBehaviour
         foreach (Ship ship in availableUnlocks)
             print(ship.Name);
         // True when no ship is left to unlock. Update then ignores every click.
-        available = availableUnlocks.Count <= 0;
+        nothingToUnlock = availableUnlocks.Count <= 0;
     }
 
 
@@ -66,7 +66,7 @@ public class ShipUnlocker : MonoBehaviour
     {   
         if (Input.GetMouseButtonDown(0))
 
-            if (EventSystem.current.IsPointerOverGameObject() || available)
+            if (EventSystem.current.IsPointerOverGameObject() || nothingToUnlock)
             {
                 print("blocked");
             }
@@ -146,7 +146,7 @@ public class ShipUnlocker : MonoBehaviour
                             newShip.transform.position = shipSpawnLocation.position;
 
 
-                            // If that was the last ship, available becomes true and later clicks
+                            // If that was the last ship, nothingToUnlock becomes true and later clicks
                             // are blocked.
                             GenerateListOfUnlocks();
                             unlockMessage.Show("New Boat Unlocked!", newShip.Name);
