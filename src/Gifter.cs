@@ -21,7 +21,7 @@ public class Gifter : MonoBehaviour
         var amount = UnityEngine.Random.Range(2, 4) * 10;
         GetComponent<Animator>().CrossFade("Show", 0);
         text.text = "You received " + amount + " metal!";
-        StartCoroutine(SprayCoins(Mathf.CeilToInt(amount)));
+        StartCoroutine(SprayCoins(amount));
         return amount;
     }
 

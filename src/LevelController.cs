@@ -196,8 +196,8 @@ public class LevelController : MonoBehaviour
                 // Segments are 60 units long; those a full length behind are hidden and removed.
                 if (ActiveSegments[i].transform.position.z <= -60f)
                 {
-                    ActiveSegments[i].gameObject.SetActive(false);
-                    Destroy(ActiveSegments[i].gameObject);
+                    ActiveSegments[i].SetActive(false);
+                    Destroy(ActiveSegments[i]);
                     ActiveSegments.RemoveAt(i--);
                 }
             }
@@ -277,7 +277,7 @@ public class LevelController : MonoBehaviour
             if (replaceLast)
             {
                 newSegment.transform.position = LastSegment.transform.position;
-                LastSegment.gameObject.SetActive(false);
+                LastSegment.SetActive(false);
             }
             else
             {
@@ -308,7 +308,7 @@ public class LevelController : MonoBehaviour
         // Old segments still in the list are destroyed here.
         for (int i = 0; i < ActiveSegments.Count; i++)
         {
-            Destroy(ActiveSegments[i].gameObject);
+            Destroy(ActiveSegments[i]);
         }
         ActiveSegments = new List<GameObject>();
 

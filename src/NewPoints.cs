@@ -11,7 +11,7 @@ public class NewPoints : MonoBehaviour
 
         Vector3 screenPos = Camera.main.WorldToScreenPoint(target.position);
         // Screen pixels are used as the position, which lines up on a screen-space overlay canvas.
-        transform.position = new Vector3(screenPos.x, screenPos.y, screenPos.z);
+        transform.position = screenPos;
 
         GetComponent<Text>().text = "+" + value;
     }

@@ -32,6 +32,5 @@ public class PointUISpawner : MonoBehaviour
             o = Instantiate(newmoneyPrefab);
         }
         o.Init(target, canvas, value);
-        return;
     }
 }

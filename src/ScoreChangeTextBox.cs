@@ -46,8 +46,7 @@ public class ScoreChangeTextBox : MonoBehaviour {
     internal void ModifyAndReset(int newAmount)
     {
         // The change is added to what is shown: showing +5 and then passing 3 displays +8.
-        int fixedAmount = amount + newAmount;
-        Init(fixedAmount);
+        Init(amount + newAmount);
     }
 
     void Update () {

@@ -16,7 +16,6 @@ public class ShipColorChanger : MonoBehaviour
         // materials alone.
         mats = new List<Material>();
         originals = new List<Color>();
-        int counter = 0;
         for(int i = 0; i < renderers.Length; i++)
         {
             for(int j = 0; j < renderers[i].materials.Length; j++)
@@ -24,7 +23,6 @@ public class ShipColorChanger : MonoBehaviour
                 mats.Add(renderers[i].materials[j]);
                 // originals matches mats by index, which ResetToOriginal relies on.
                 originals.Add(renderers[i].materials[j].color);
-                counter++;
             }
         }
     }

@@ -38,7 +38,7 @@ public class UIPointCouter : MonoBehaviour {
             // Instantiate the change 
             else if (ScoreChangeTextContainer)
             {
-                ScoreChangeTextBox newTextBox = Instantiate(scoreChangeText) as ScoreChangeTextBox;
+                ScoreChangeTextBox newTextBox = Instantiate(scoreChangeText);
                 newTextBox.transform.SetParent(ScoreChangeTextContainer, false);
                 // The difference uses the old amount, so this must run before amount is
                 // overwritten; 40 to 55 shows 15.

@@ -95,7 +95,7 @@ public class UserData
         _current.EnemiesDestroyedStat = 0;
         _current.MinigamesPlayedStat = 0;
         foreach (string item in current.Unlocks)
-            Debug.Log(item.ToString());
+            Debug.Log(item);
         _current.Save();
     }
 
