@@ -143,7 +143,7 @@ public class Ship : MonoBehaviour
         characterAnimationController.transform.SetParent(characterSpawn, false);
         characterAnimationController.transform.localPosition = Vector3.zero;
         
-        // A zero duration stops any firing animation carried over from the prefab.
+        // A zero cooldown stops any firing animation carried over from the prefab.
         characterAnimationController.FireWeapon(0f); // just to make sure we aren't firing...
     }
 
